@@ -1,0 +1,185 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace SignedSealedAndDelivered
+{
+    /// <summary>
+    /// Class to manage allocation, use and freeing of a global memory block
+    /// </summary>
+    public class CBlob
+    {
+        /// <summary>
+        /// Unspecific err message
+        /// </summary>
+        const string ERR_MSG = "This is raw memory territory, so watch out";
+
+        IntPtr m_Address;
+        Int32 m_Size;
+        bool m_IsDisposed;
+
+        /// <summary>
+        /// Constructor to allocate global memory
+        /// </summary>
+        public CBlob(Int32 cb)
+        {
+            try
+            {
+                m_Size = cb;
+                m_Address = Marshal.AllocHGlobal(cb);
+                if (m_Address == IntPtr.Zero)
+                {
+                    throw new Exception("Couldn't obtain pointer");
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// Deallocates the memory
+        /// </summary>
+        void Destruct()
+        {
+            Dispose();
+
+        }
+
+        /// <summary>
+        /// A second call frees nothing, because the address is zeroed after the first. Size also
+        /// drops to 0, so every bounds check then rejects any index.
+        /// </summary>
+        public void Dispose()
+        {
+            if (m_Address != IntPtr.Zero)
+            {
+                Marshal.FreeHGlobal(m_Address);
+            }
+
+            m_Address = IntPtr.Zero;
+            m_Size = 0;
+            m_IsDisposed = true;
+
+        }
+
+        public bool IsDisposed
+        {
+            get { return m_IsDisposed; }
+        }
+
+        /// <summary>
+        /// Property to obtain memory address
+        /// </summary>
+        public IntPtr Address
+        {
+            get { return m_Address; }
+        }
+
+        public Int32 Size
+        {
+            get { return m_Size; }
+        }
+
+        public Int32 LowerBound
+        {
+            get { return 0; }
+        }
+
+        public Int32 UpperBound
+        {
+            get { return m_Size - 1; }
+        }
+
+        /// <summary>
+        /// Valid indexes run from 0 to Size - 1.
+        /// </summary>
+        public Byte Bytes(Int32 index)
+        {
+            if (index < 0 || index > m_Size - 1)
+            {
+                throw new IndexOutOfRangeException(ERR_MSG);
+            }
+            return Marshal.ReadByte(m_Address, index);
+        }
+
+        /// <summary>
+        /// Accepts startByte from 0 to Size - 3. With Size 8, the last accepted start is 5.
+        /// </summary>
+        public Int16 Int16s(Int32 startByte)
+        {
+            if (startByte < 0 || startByte > m_Size - 3)
+            {
+                throw new IndexOutOfRangeException(ERR_MSG);
+            }
+            return Marshal.ReadInt16(m_Address, startByte);
+        }
+
+        /// <summary>
+        /// Accepts startByte from 0 to Size - 5. With Size 8, only starts 0 to 3 pass.
+        /// </summary>
+        public Int32 Int32s(Int32 startByte)
+        {
+            if (startByte < 0 || startByte > m_Size - 5)
+            {
+                throw new IndexOutOfRangeException(ERR_MSG);
+            }
+            return Marshal.ReadInt32(m_Address, startByte);
+
+        }
+
+        /// <summary>
+        /// Accepts startByte from 0 to Size - 9. A buffer of 8 bytes or fewer rejects every start.
+        /// </summary>
+        public Int64 Int64s(Int32 startByte)
+        {
+            if (startByte < 0 || startByte > m_Size - 9)
+            {
+                throw new IndexOutOfRangeException(ERR_MSG);
+            }
+            return Marshal.ReadInt64(m_Address, startByte);
+        }
+
+        /// <summary>
+        /// cAsciiChars is used only in the bounds check. The read itself stops at the first zero
+        /// byte after startByte.
+        /// </summary>
+        public string GetTextAnsi(Int32 startByte, Int32 cAsciiChars)
+        {
+            if (startByte < 0 || (startByte + cAsciiChars) > m_Size)
+            {
+                throw new IndexOutOfRangeException(ERR_MSG);
+            }
+
+            Int32 adr = ((IntPtr)m_Address).ToInt32() + startByte;
+            return Marshal.PtrToStringAnsi((IntPtr)adr);
+
+        }
+
+        /// <summary>
+        /// Reads exactly cUniChars UTF-16 characters of 2 bytes each. Start 0 with 10 characters
+        /// needs Size of at least 20.
+        /// </summary>
+        public string GetTextUni(Int32 startByte, Int32 cUniChars)
+        {
+            if (startByte < 0 || (startByte + cUniChars * 2) > m_Size)
+            {
+                throw new IndexOutOfRangeException(ERR_MSG);
+            }
+
+            Int32 adr = ((IntPtr)m_Address).ToInt32() + startByte;
+            return Marshal.PtrToStringUni((IntPtr)adr, cUniChars);
+        }
+
+        /// <summary>
+        /// Provides object representation as string as Ansi text, custom implementation
+        /// </summary>
+        /// <returns>This.ToString()</returns>
+        public override string ToString()
+        {
+            // The bounds check always passes here, and the text ends at the first zero byte.
+            return GetTextAnsi(0, m_Size);
+        }
+    }
+    
+}
