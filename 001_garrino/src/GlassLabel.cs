@@ -78,9 +78,9 @@ namespace garrino
 
                 // The lower band fills from _gradientheight + 1 down to Height - 2. In the example
                 // above that is rows 16 to 37, 22 rows. The brush rectangle starts one row higher,
-                // so the colour ramp is shifted by one pixel. If _gradientheight reaches Height -
-                // 1 or more, the lower rectangle has no height and creating the brush throws.
-                Rectangle rt = new Rectangle(1, _gradientheight, Width - 2, Height - _gradientheight - 1);
+                // so the colour ramp is shifted by one pixel. The brush rectangle keeps a height of at
+                // least 1, so a _gradientheight of Height - 1 or more leaves the lower band empty.
+                Rectangle rt = new Rectangle(1, _gradientheight, Width - 2, Math.Max(1, Height - _gradientheight - 1));
                 LinearGradientBrush brt = new LinearGradientBrush(rt, _activegradientmid, _activegradientto, _gradientmode);
                 e.Graphics.FillRectangle(brt, 1, _gradientheight + 1, Width - 2, Height - _gradientheight - 2);
 
@@ -96,11 +96,11 @@ namespace garrino
                 fb.Dispose();
 
                 // Divides each channel by the depth and truncates. With mid (200, 100, 50) and
-                // depth 1.2, the result is (166, 83, 41). A depth below 1 brightens instead: 200 /
-                // 0.5 = 400 exceeds 255, and Color.FromArgb throws.
-                int R = (int)(_activegradientmid.R / _glassdepth);
-                int G = (int)(_activegradientmid.G / _glassdepth);
-                int B = (int)(_activegradientmid.B / _glassdepth);
+                // depth 1.2, the result is (166, 83, 41). A depth below 1 brightens instead, and a
+                // channel is held at 255: 200 / 0.5 = 400 gives 255.
+                int R = Math.Min(255, (int)(_activegradientmid.R / _glassdepth));
+                int G = Math.Min(255, (int)(_activegradientmid.G / _glassdepth));
+                int B = Math.Min(255, (int)(_activegradientmid.B / _glassdepth));
                 // Alpha is kept unchanged, so only brightness shifts, not transparency.
                 int A = _activegradientmid.A;
                 Color cl = Color.FromArgb(A, R, G, B);
@@ -287,7 +287,7 @@ namespace garrino
             set 
             { 
                 // Zero or negative heights are rejected. Values near or above the control height
-                // still reach OnPaint unchecked; see the Dull branch.
+                // leave the lower band of the Dull branch empty.
                 if (value > 0)
                 {
                     _gradientheight = value;
@@ -343,8 +343,8 @@ namespace garrino
             set 
             { 
                 // Zero would divide the channels by zero, and negative values would give negative
-                // channels. Values between 0 and 1 pass this check but brighten the mid colour,
-                // and can push a channel past 255 in OnPaint.
+                // channels. Values between 0 and 1 brighten the mid colour, and OnPaint holds each
+                // channel at 255.
                 if (value <= 0 || value > 10)
                 {
                     throw new Exception("Valid values are >0 to 10");

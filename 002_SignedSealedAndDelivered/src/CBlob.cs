@@ -104,11 +104,11 @@ namespace SignedSealedAndDelivered
         }
 
         /// <summary>
-        /// Accepts startByte from 0 to Size - 3. With Size 8, the last accepted start is 5.
+        /// Accepts startByte from 0 to Size - 2. With Size 8, the last accepted start is 6.
         /// </summary>
         public Int16 Int16s(Int32 startByte)
         {
-            if (startByte < 0 || startByte > m_Size - 3)
+            if (startByte < 0 || startByte > m_Size - 2)
             {
                 throw new IndexOutOfRangeException(ERR_MSG);
             }
@@ -116,11 +116,11 @@ namespace SignedSealedAndDelivered
         }
 
         /// <summary>
-        /// Accepts startByte from 0 to Size - 5. With Size 8, only starts 0 to 3 pass.
+        /// Accepts startByte from 0 to Size - 4. With Size 8, only starts 0 to 4 pass.
         /// </summary>
         public Int32 Int32s(Int32 startByte)
         {
-            if (startByte < 0 || startByte > m_Size - 5)
+            if (startByte < 0 || startByte > m_Size - 4)
             {
                 throw new IndexOutOfRangeException(ERR_MSG);
             }
@@ -129,11 +129,11 @@ namespace SignedSealedAndDelivered
         }
 
         /// <summary>
-        /// Accepts startByte from 0 to Size - 9. A buffer of 8 bytes or fewer rejects every start.
+        /// Accepts startByte from 0 to Size - 8. A buffer of 8 bytes accepts only start 0.
         /// </summary>
         public Int64 Int64s(Int32 startByte)
         {
-            if (startByte < 0 || startByte > m_Size - 9)
+            if (startByte < 0 || startByte > m_Size - 8)
             {
                 throw new IndexOutOfRangeException(ERR_MSG);
             }
@@ -151,7 +151,7 @@ namespace SignedSealedAndDelivered
                 throw new IndexOutOfRangeException(ERR_MSG);
             }
 
-            Int32 adr = ((IntPtr)m_Address).ToInt32() + startByte;
+            Int64 adr = ((IntPtr)m_Address).ToInt64() + startByte;
             return Marshal.PtrToStringAnsi((IntPtr)adr);
 
         }
@@ -167,7 +167,7 @@ namespace SignedSealedAndDelivered
                 throw new IndexOutOfRangeException(ERR_MSG);
             }
 
-            Int32 adr = ((IntPtr)m_Address).ToInt32() + startByte;
+            Int64 adr = ((IntPtr)m_Address).ToInt64() + startByte;
             return Marshal.PtrToStringUni((IntPtr)adr, cUniChars);
         }
 

@@ -154,7 +154,7 @@ namespace SignedSealedAndDelivered
                 _br = new BinaryReader(fs);
                 filesize = (long)FileProperties.GetFileSize(fullpath);
                 eachsegment = (100 / ((filesize / Properties.Settings.Default.SegmentSize) + 1));
-                segmentcount = ((int)(filesize / Properties.Settings.Default.SegmentSize)) + 1;
+                segmentcount = (int)((filesize + _segmentsize - 1) / _segmentsize);
                 _bw.Write(Encryption.Encrypt(segmentcount.ToString(), _encryptionphrase));
 
                 for (long counter = 0; counter < filesize; )
@@ -299,7 +299,9 @@ namespace SignedSealedAndDelivered
                                 pwd.lblMessage.Text = "Please enter the phrase that was used to encrypt the vault.";
                                 pwd.pbEncrypt.Visible = true;
                                 pwd.pbMessage.Visible = false;
+                                pwd.cbOrigPC.Visible = false;
                                 pwd.MinLength = 0;
+                                pwd.PictureBased = _picturebased;
                                 success = false;
                             }
                         }
@@ -344,6 +346,50 @@ namespace SignedSealedAndDelivered
                 if (this._stream != null) { this._stream.Close(); this._br.Close(); };
             }
             return false;
+        }
+
+        /// <summary>
+        /// Reads the data of each file from StreamPosition, in the order of Files, as SaveVaultFile wrote it.
+        /// The chosen files are decrypted into their target paths, the others are passed over.
+        /// </summary>
+        /// <param name="targets">The files to extract, each with the full path to write it to</param>
+        internal void ExtractFiles(Dictionary<VaultFile, string> targets)
+        {
+            string fullpath;
+            int segmentcount;
+            FileStream fs;
+
+            _stream = new FileStream(_filename, FileMode.Open, FileAccess.Read);
+            _br = new BinaryReader(_stream);
+            _stream.Position = _position;
+            try
+            {
+                foreach (VaultFile singlefile in _files)
+                {
+                    segmentcount = Convert.ToInt32(Encryption.Decrypt(_br.ReadString(), _encryptionphrase));
+                    fs = null;
+                    if (targets.TryGetValue(singlefile, out fullpath))
+                    {
+                        FileProgress_Update(fullpath, 1, true);
+                        Directory.CreateDirectory(Path.GetDirectoryName(fullpath));
+                        fs = new FileStream(fullpath, FileMode.Create);
+                    }
+
+                    for (int counter = 0; counter < segmentcount; counter++)
+                    {
+                        buffer = _br.ReadBytes(_br.ReadInt32());    // Each segment is its length followed by the encrypted lump
+                        if (fs == null) { continue; }               // Not chosen, so pass over it
+                        buffer = Encryption.Decrypt(buffer, _encryptionphrase);
+                        fs.Write(buffer, 0, buffer.Length);
+                        FileProgress_Update(fullpath, 100 / segmentcount, false);
+                    }
+                    if (fs != null) { fs.Close(); }
+                }
+            }
+            finally
+            {
+                _stream.Close(); _br.Close();
+            }
         }
 
         /// <summary>
@@ -409,9 +455,7 @@ namespace SignedSealedAndDelivered
 
             try
             {
-                string[] filearray = FileName.Split('\\');              // Split up the path and file name
-
-                single = new VaultFile(filearray[filearray.GetUpperBound(0)]);
+                single = new VaultFile(Path.GetFileName(FileName));
                 single.FileType = FileProperties.GetFileDescription(FileName);
                 single.FilePath = FileProperties.GetFilePath(FileName);
                 single.FileSize = FileProperties.GetFileSize(FileName);
@@ -425,7 +469,6 @@ namespace SignedSealedAndDelivered
                     {
                         _files.RemoveAt(_files.IndexOf(single));
                         _files.Add(single);
-                        _skipcreate = true; ;
                     }
                 }
                 else if (!_skipcreate)  // If the file does not yet exist in the collection

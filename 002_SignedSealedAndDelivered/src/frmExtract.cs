@@ -4,8 +4,6 @@ using System.Net.NetworkInformation;
 using System.Drawing;
 using System.Management;
 
-using DevExpress.Utils;
-using DevExpress.XtraNavBar;
 using DevExpress.XtraEditors;
 
 using SignedSealedAndDelivered.Properties;

@@ -1,0 +1,36 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Text;
+using Xunit;
+
+namespace SignedSealedAndDelivered.Tests
+{
+    public class ShellTests
+    {
+        [Fact]
+        public void TheShellGivesTypeNamesAndIcons()
+        {
+            Assert.Equal("TXT File", FileProperties.GetFileDescription("/home/u/a.txt"));
+            Assert.Equal("File", FileProperties.GetFileDescription("/home/u.d/README"));
+            Assert.Equal(16, FileProperties.GetIcon("a.txt", true).Width);
+            Assert.Equal(32, FileProperties.GetIcon("a.txt", false).Height);
+        }
+
+        [Fact]
+        public void CBlobReadsAtItsLastValidStartAndRefusesOneByteFurther()
+        {
+            CBlob blob = new CBlob(8);
+            Marshal.WriteInt64(blob.Address, 0x0102030405060708);
+            Assert.Equal(0x0102030405060708, blob.Int64s(0));
+            Assert.Equal(0x01020304, blob.Int32s(4));
+            Assert.Equal(0x0102, blob.Int16s(6));
+            Assert.Throws<IndexOutOfRangeException>(() => blob.Int64s(1));
+            Assert.Throws<IndexOutOfRangeException>(() => blob.Int32s(5));
+            Assert.Throws<IndexOutOfRangeException>(() => blob.Int16s(7));
+
+            Marshal.Copy(Encoding.Unicode.GetBytes("hi\0\0"), 0, blob.Address, 8);
+            Assert.Equal("hi", blob.GetTextUni(0, 2));
+            Assert.Equal("i", blob.GetTextAnsi(2, 2));
+        }
+    }
+}
