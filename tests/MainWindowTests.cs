@@ -9,7 +9,6 @@ namespace SignedSealedAndDelivered.Tests
     public class MainWindowTests
     {
         readonly string _folder = TempFolder();
-        readonly byte[] _big = new byte[2 * Properties.Settings.Default.SegmentSize];
 
         /// <summary>Seals the files through the main window and opens the vault again in a new one</summary>
         frmMain SealAndOpen(string message, params string[] files)
@@ -46,12 +45,13 @@ namespace SignedSealedAndDelivered.Tests
         public void ExtractionGivesBackTheExactBytesOfTheChosenFiles()
         {
             string one = Path.Combine(_folder, "one"), two = Path.Combine(_folder, "two");
-            new Random(1).NextBytes(_big);
-            frmMain main = SealAndOpen("", MakeFile(one, "big.bin", _big), MakeFile(one, "empty.txt", new byte[0]), MakeFile(two, "note.txt", new byte[] { 7 }));
+            byte[] big = new byte[2 * Properties.Settings.Default.SegmentSize];
+            new Random(1).NextBytes(big);
+            frmMain main = SealAndOpen("", MakeFile(one, "big.bin", big), MakeFile(one, "empty.txt", new byte[0]), MakeFile(two, "note.txt", new byte[] { 7 }));
 
             string all = Path.Combine(_folder, "all");
             Extract(main, x => { x.linkLabelDestination.Text = all; x.cbSubfolders.Checked = false; });
-            Assert.Equal(_big, File.ReadAllBytes(Path.Combine(all, "big.bin")));
+            Assert.Equal(big, File.ReadAllBytes(Path.Combine(all, "big.bin")));
             Assert.Empty(File.ReadAllBytes(Path.Combine(all, "empty.txt")));
             Assert.Equal(new byte[] { 7 }, File.ReadAllBytes(Path.Combine(all, "note.txt")));
 
