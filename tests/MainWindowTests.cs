@@ -71,6 +71,16 @@ namespace SignedSealedAndDelivered.Tests
         }
 
         [Fact]
+        public void AnEmptyContainerSavedFromTheWindowOpensWritableWithNoPhraseAsked()
+        {
+            string path = Path.Combine(_folder, "empty.ssd");
+            frmMain main = new frmMain();
+            main.NewVault(path);
+            using (new Dialogs(Phrase("container1"))) { main.SaveVault(); }
+            using (new Dialogs()) { Assert.True(new frmMain().OpenVault(path)); }  // A phrase dialog would be cancelled
+        }
+
+        [Fact]
         public void SavingRefusesAPhraseShorterThanTheMinimum()
         {
             frmMain main = new frmMain();

@@ -1,4 +1,6 @@
+using Microsoft.Win32;
 using System;
+using System.Collections;
 using System.Runtime.InteropServices;
 using System.Text;
 using Xunit;
@@ -14,6 +16,30 @@ namespace SignedSealedAndDelivered.Tests
             Assert.Equal("File", FileProperties.GetFileDescription("/home/u.d/README"));
             Assert.Equal(16, FileProperties.GetIcon("a.txt", true).Width);
             Assert.Equal(32, FileProperties.GetIcon("a.txt", false).Height);
+        }
+
+        [Fact]
+        public void EachExtensionMapsToItsProgIdsDefaultIconWithoutQuotes()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string[] keys = { ".txt" + id, "txtfile" + id, ".md" + id, ".log" + id, "logfile" + id, "Folder" + id };
+            RegistryKey root = Registry.ClassesRoot;
+            try
+            {
+                root.CreateSubKey(keys[0]).SetValue("", keys[1]);
+                root.CreateSubKey(keys[1] + "\\DefaultIcon").SetValue("", "\"C:\\Windows\\notepad.exe\",1");
+                root.CreateSubKey(keys[2]);
+                root.CreateSubKey(keys[3]).SetValue("", keys[4]);
+                root.CreateSubKey(keys[4]);
+                root.CreateSubKey(keys[5] + "\\DefaultIcon").SetValue("", "folder.ico");
+                Hashtable icons = new RegisteredFileTypes().GetFileTypeAndIcon();
+                Assert.Equal(@"C:\Windows\notepad.exe,1", icons[keys[0]]);
+                Assert.False(icons.ContainsKey(keys[2]) || icons.ContainsKey(keys[3]) || icons.ContainsKey(keys[5]));
+            }
+            finally
+            {
+                foreach (string key in keys) { Registry.ClassesRoot.DeleteSubKeyTree(key, false); }
+            }
         }
 
         [Fact]

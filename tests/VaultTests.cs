@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -120,12 +121,22 @@ namespace SignedSealedAndDelivered.Tests
         }
 
         [Fact]
-        public void AnEmptyVaultOpensWritable()
+        public void AlteredFileDataIsAnsweredWithTheMessageDuringExtraction()
         {
-            Seal("empty.ssd", v => v.Message = "");
-            Vault vault = Make(Path.Combine(_folder, "empty.ssd"));
-            Assert.True(vault.OpenVaultFile());
-            Assert.True(vault.CanWrite);
+            string a = MakeFile(_folder, "a.txt", new byte[100]), b = MakeFile(_folder, "b.txt", new byte[100]);
+            Seal("v.ssd", v => { }, a, b);
+            byte[] data = File.ReadAllBytes(Path.Combine(_folder, "v.ssd"));
+            data[data.Length - 40] ^= 1;                        // a byte of the last file's encrypted data
+            File.WriteAllBytes(Path.Combine(_folder, "v.ssd"), data);
+
+            Vault vault = Make(Path.Combine(_folder, "v.ssd"));
+            Assert.True(Open(vault, new Dialogs(Phrase("secret"))));
+            string outA = Path.Combine(_folder, "out", "a.txt"), outB = Path.Combine(_folder, "out", "b.txt");
+            Dialogs answers = new Dialogs(Press(DialogResult.OK));
+            using (answers) { vault.ExtractFiles(new Dictionary<VaultFile, string> { { vault.Files[0], outA }, { vault.Files[1], outB } }); }
+            Assert.StartsWith("Cryptography failed", answers.Messages[0]);
+            Assert.Equal(new byte[100], File.ReadAllBytes(outA));
+            File.Delete(outB);
         }
 
         [Fact]

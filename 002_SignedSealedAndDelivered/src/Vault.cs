@@ -351,13 +351,14 @@ namespace SignedSealedAndDelivered
         /// <summary>
         /// Reads the data of each file from StreamPosition, in the order of Files, as SaveVaultFile wrote it.
         /// The chosen files are decrypted into their target paths, the others are passed over.
+        /// Altered data is answered with the same message as in OpenVaultFile.
         /// </summary>
         /// <param name="targets">The files to extract, each with the full path to write it to</param>
         internal void ExtractFiles(Dictionary<VaultFile, string> targets)
         {
             string fullpath;
             int segmentcount;
-            FileStream fs;
+            FileStream fs = null;
 
             _stream = new FileStream(_filename, FileMode.Open, FileAccess.Read);
             _br = new BinaryReader(_stream);
@@ -385,6 +386,11 @@ namespace SignedSealedAndDelivered
                     }
                     if (fs != null) { fs.Close(); }
                 }
+            }
+            catch (System.Security.Cryptography.CryptographicException)
+            {
+                MessageBox.Show("Cryptography failed on " + _filename + ". One or more encryption keys may be corrupt. The file may have been tampered with and will not be opened.", "Signed, Sealed & Delivered", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                if (fs != null) { fs.Close(); }
             }
             finally
             {

@@ -165,7 +165,7 @@ namespace SignedSealedAndDelivered
 				_vault.EncryptionPhrase = pwd.txtMessage.Text;
 				_vault.ComputerID = pwd.cbOrigPC.Checked ? SysParams.CPUInfo() + SysParams.DiskSerial() : "";
 				_vault.PictureBased = cbPictureBased.Checked;
-				_vault.Message = rtbMessage.Rtf;
+				_vault.Message = rtbMessage.Text == "" ? "" : rtbMessage.Rtf;
 				_vault.Expires = dtpExpires.Checked ? dtpExpires.Value.Date : GlobalFuncs.NullDate;
 				_vault.SaveVaultFile();
 			}
