@@ -329,7 +329,7 @@ namespace SignedSealedAndDelivered
             }
             catch (System.Security.Cryptography.CryptographicException)
             {
-                MessageBox.Show("Cryptography failed on " + _filename + ". One or more encryption keys may be corrupt. The file may have been tampered with and will not be opened.", "Signed, Sealed & Delivered", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                ShowCryptographyFailed();
             }
             catch (OldSSDException err)
             {
@@ -389,13 +389,21 @@ namespace SignedSealedAndDelivered
             }
             catch (System.Security.Cryptography.CryptographicException)
             {
-                MessageBox.Show("Cryptography failed on " + _filename + ". One or more encryption keys may be corrupt. The file may have been tampered with and will not be opened.", "Signed, Sealed & Delivered", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                ShowCryptographyFailed();
                 if (fs != null) { fs.Close(); }
             }
             finally
             {
                 _stream.Close(); _br.Close();
             }
+        }
+
+        /// <summary>
+        /// Tells that the vault's data could not be decrypted, when it is opened and when it is extracted
+        /// </summary>
+        private void ShowCryptographyFailed()
+        {
+            MessageBox.Show("Cryptography failed on " + _filename + ". One or more encryption keys may be corrupt. The file may have been tampered with and will not be opened.", "Signed, Sealed & Delivered", MessageBoxButtons.OK, MessageBoxIcon.Stop);
         }
 
         /// <summary>
