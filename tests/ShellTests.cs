@@ -57,6 +57,10 @@ namespace SignedSealedAndDelivered.Tests
             Marshal.Copy(Encoding.Unicode.GetBytes("hi\0\0"), 0, blob.Address, 8);
             Assert.Equal("hi", blob.GetTextUni(0, 2));
             Assert.Equal("i", blob.GetTextAnsi(2, 2));
+
+            CBlob full = new CBlob(24);                     // No zero byte: the text stops at the end of the block
+            Marshal.Copy(Encoding.ASCII.GetBytes(new string('a', 24)), 0, full.Address, 24);
+            Assert.Equal(new string('a', 24), full.ToString());
         }
     }
 }

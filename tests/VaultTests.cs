@@ -153,6 +153,7 @@ namespace SignedSealedAndDelivered.Tests
             Assert.Equal(new[] { "a.txt", "b.txt" }, vault.Files.ConvertAll(f => f.FileName));
             Assert.Equal(2UL, vault.Files[0].FileSize);
             Assert.Equal(2, vault.FilesCount);
+            Assert.False(vault.Files[0].Equals(null) || vault.Files[0].Equals("a.txt"));
         }
     }
 }

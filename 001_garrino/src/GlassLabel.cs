@@ -63,7 +63,7 @@ namespace garrino
         [Description("Raises the System.Windows.Forms.Control.OnPaint event.")]
         protected override void OnPaint(PaintEventArgs e)
         {
-            this.BackColor = this.BackColor;
+            this.BackColor = _activegradientto;
 
             // Dull: the upper band goes from the start colour to the mid colour, and the lower
             // band from the mid colour to the end colour.

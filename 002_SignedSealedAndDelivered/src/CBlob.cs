@@ -141,8 +141,8 @@ namespace SignedSealedAndDelivered
         }
 
         /// <summary>
-        /// cAsciiChars is used only in the bounds check. The read itself stops at the first zero
-        /// byte after startByte.
+        /// Reads at most cAsciiChars bytes from startByte, and stops at the first zero byte among
+        /// them.
         /// </summary>
         public string GetTextAnsi(Int32 startByte, Int32 cAsciiChars)
         {
@@ -152,7 +152,9 @@ namespace SignedSealedAndDelivered
             }
 
             Int64 adr = ((IntPtr)m_Address).ToInt64() + startByte;
-            return Marshal.PtrToStringAnsi((IntPtr)adr);
+            Int32 length = 0;
+            while (length < cAsciiChars && Marshal.ReadByte((IntPtr)adr, length) != 0) { length++; }
+            return Marshal.PtrToStringAnsi((IntPtr)adr, length);
 
         }
 
@@ -177,7 +179,8 @@ namespace SignedSealedAndDelivered
         /// <returns>This.ToString()</returns>
         public override string ToString()
         {
-            // The bounds check always passes here, and the text ends at the first zero byte.
+            // The bounds check always passes here, and the text ends at the first zero byte or at
+            // the end of the block.
             return GetTextAnsi(0, m_Size);
         }
     }

@@ -31,18 +31,19 @@ namespace SignedSealedAndDelivered
         public const uint SHGFI_USEFILEATTRIBUTES = 0x10;
         public const uint SHGFI_ADDOVERLAYS = 0x020;
         public const uint SHGFI_OVERLAYINDEX = 0x040;
+        public const uint FILE_ATTRIBUTE_NORMAL = 0x80;
         #endregion
 
 
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto, Pack = 1)]
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
         private struct SHFILEINFO
         {
             public IntPtr hIcon;
             public int iIcon;
             public uint dwAttributes;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
             public string szDisplayName;
-            [MarshalAs(UnmanagedType.LPStr)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
             public string szTypeName;
         };
 
@@ -56,6 +57,9 @@ namespace SignedSealedAndDelivered
         /// </summary>
         [DllImport("Shell32.dll", EntryPoint = "SHGetFileInfo")]
         private static extern int SHGetFileInfo(string pszPath, uint dwFileAttributes, IntPtr psfi, uint cbfileInfo, uint uFlags);
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
         #endregion
 
 
@@ -66,9 +70,12 @@ namespace SignedSealedAndDelivered
             SHFILEINFO shellInfo = new SHFILEINFO();
             int cbsize = Marshal.SizeOf(shellInfo);
 
-            SHGetFileInfo(strPath, SHGFI_ICON, ref shellInfo, (uint)cbsize, flags);
+            SHGetFileInfo(strPath, FILE_ATTRIBUTE_NORMAL, ref shellInfo, (uint)cbsize, flags);
 
-            return Icon.FromHandle(shellInfo.hIcon);
+            // Icon.FromHandle does not own the shell's handle, so the icon is copied and the handle destroyed
+            Icon icon = (Icon)Icon.FromHandle(shellInfo.hIcon).Clone();
+            DestroyIcon(shellInfo.hIcon);
+            return icon;
         }
         #endregion
 
@@ -99,13 +106,13 @@ namespace SignedSealedAndDelivered
 
         public static string GetFileDescription(string strPath)
         {
-            // The description is read from offset 272, up to 80 characters, and 272 + 80 = 352
-            // fills the buffer exactly. In a 32-bit process, 272 is the size of the fields before
-            // szTypeName in the ANSI SHFILEINFO: 4 + 4 + 4 + 260.
-            CBlob shBlob = new CBlob(352);
+            // The buffer has the size of the ANSI SHFILEINFO and the description is read from its
+            // szTypeName, up to 80 characters: offset 272 of 352 bytes in a 32-bit process, where
+            // hIcon takes 4 bytes, and offset 276 of 356 in a 64-bit one, where it takes 8.
+            CBlob shBlob = new CBlob(Marshal.SizeOf(typeof(SHFILEINFO)));
 
             SHGetFileInfo(strPath, 0, shBlob.Address, (uint)shBlob.Size, SHGFI_TYPENAME);
-            string strDesc = shBlob.GetTextAnsi(272, 80);
+            string strDesc = shBlob.GetTextAnsi((int)Marshal.OffsetOf(typeof(SHFILEINFO), "szTypeName"), 80);
             // PtrToStringAnsi has already copied the text into a managed string, so the buffer can
             // be freed before returning.
             shBlob.Dispose();

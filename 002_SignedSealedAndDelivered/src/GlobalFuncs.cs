@@ -7,10 +7,12 @@ namespace SignedSealedAndDelivered
     {
         public static bool IsRTFEmpty(String rtfText)
         {
-            RichTextBox rtb = new RichTextBox();
-            rtb.Rtf = rtfText;
+            using (RichTextBox rtb = new RichTextBox())
+            {
+                rtb.Rtf = rtfText;
 
-            return (rtb.Text == "");
+                return (rtb.Text == "");
+            }
         }
 
         public static DateTime NullDate = new DateTime(1, 1, 1);

@@ -66,9 +66,9 @@ namespace SignedSealedAndDelivered
 
                                         typeIconKey.Close();
                                     }
-
-                                    typeKey.Close();
                                 }
+
+                                typeKey.Close();
                             }
                         }
                     }

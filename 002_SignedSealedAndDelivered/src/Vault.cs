@@ -150,7 +150,7 @@ namespace SignedSealedAndDelivered
                 FileProgress_Update(fullpath, 1, true);
 
                 Application.DoEvents();
-                fs = new FileStream(fullpath, FileMode.Open);
+                fs = new FileStream(fullpath, FileMode.Open, FileAccess.Read);
                 _br = new BinaryReader(fs);
                 filesize = (long)FileProperties.GetFileSize(fullpath);
                 eachsegment = (100 / ((filesize / Properties.Settings.Default.SegmentSize) + 1));
@@ -181,7 +181,7 @@ namespace SignedSealedAndDelivered
                 _checksum = 0;
                 int rechecksum = 0;
 
-                _stream = new FileStream(_filename, FileMode.Open);
+                _stream = new FileStream(_filename, FileMode.Open, FileAccess.Read);
                 _br = new BinaryReader(_stream);
                 string header = _br.ReadString();                   // Read in the header
                 if (header == "SSD")
@@ -474,7 +474,7 @@ namespace SignedSealedAndDelivered
                 single.FilePath = FileProperties.GetFilePath(FileName);
                 single.FileSize = FileProperties.GetFileSize(FileName);
                 int _segmentcount = Convert.ToInt32(single.FileSize / (ulong)Properties.Settings.Default.SegmentSize);
-                if (_segmentcount > 1 || _segmentcount == 0) { _segmentcount++; }
+                if (single.FileSize % (ulong)Properties.Settings.Default.SegmentSize != 0) { _segmentcount++; }
                 single.SegmentCount = _segmentcount;
 
                 if (_files.Contains(single) && !_skipcreate)

@@ -18,7 +18,7 @@ namespace SignedSealedAndDelivered
         int _segmentcount;
 
         /// <summary>
-        /// FileName and FilePath stay null until set, and GetHashCode throws while either is null.
+        /// FileName and FilePath stay null until set, and GetHashCode takes a null one as empty.
         /// </summary>
         internal VaultFile()
         {
@@ -100,9 +100,9 @@ namespace SignedSealedAndDelivered
                 srcPath = srcPath.Replace(match.ToString(), "");
             }
 
-            // Matches "\\server\share\" only when both names are word characters. For example,
-            // "\\srv\data\f.txt" becomes "f.txt".
-            driveRegEx = @"(\\\\\w+)(\\\w+)(\\)";
+            // Matches "\\server\share\" whatever characters the two names hold. For example,
+            // "\\srv-1.corp\data\f.txt" becomes "f.txt".
+            driveRegEx = @"(\\\\[^\\]+)(\\[^\\]+)(\\)";
             matches = Regex.Matches(srcPath, driveRegEx,
                 RegexOptions.IgnoreCase | RegexOptions.ExplicitCapture);
 
@@ -115,21 +115,20 @@ namespace SignedSealedAndDelivered
         }
 
         /// <summary>
-        /// Comparison is ordinal and case-sensitive. Passing null or a non-VaultFile throws instead
-        /// of returning false.
+        /// Comparison is ordinal and case-sensitive. Null or a non-VaultFile is not equal.
         /// </summary>
         public override bool Equals(object other)
         {
-            VaultFile otherVaultFile = (VaultFile)other;
+            VaultFile otherVaultFile = other as VaultFile;
 
-            return ((this.FileName == otherVaultFile.FileName) 
+            return otherVaultFile != null && ((this.FileName == otherVaultFile.FileName) 
                 && 
                 (this.FilePath == otherVaultFile.FilePath));
         }
 
         public override int GetHashCode()
         {
-            return this.FileName.GetHashCode() ^ this.FilePath.GetHashCode();
+            return (this.FileName ?? "").GetHashCode() ^ (this.FilePath ?? "").GetHashCode();
         }
 
         public List<FileSegment> FileSegment
