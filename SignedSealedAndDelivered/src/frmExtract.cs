@@ -40,9 +40,9 @@ namespace SignedSealedAndDelivered
 		private DevExpress.XtraEditors.SimpleButton btnHelp;
 		internal System.Windows.Forms.ToolTip toolTipHelp;
 		private DevExpress.XtraEditors.SimpleButton btnDesktop;
-		private DevExpress.XtraEditors.SimpleButton simpleButton1;
-		private DevExpress.XtraEditors.SimpleButton simpleButton2;
-		private DevExpress.XtraEditors.SimpleButton simpleButton3;
+		private DevExpress.XtraEditors.SimpleButton btnMyDocuments;
+		private DevExpress.XtraEditors.SimpleButton btnMyPictures;
+		private DevExpress.XtraEditors.SimpleButton btnMyMusic;
 		#endregion
 
 		#region Form Initilization & Closure
@@ -127,10 +127,9 @@ namespace SignedSealedAndDelivered
 		}
 
 		/// <summary>
-		/// btnHelp is wired to this handler. Tooltips start inactive, so the first click turns help
-		/// on.
+		/// Tooltips start inactive, so the first click turns help on.
 		/// </summary>
-		private void simpleButton1_Click(object sender, System.EventArgs e)
+		private void btnHelp_Click(object sender, System.EventArgs e)
 		{
 			toolTipHelp.Active = !toolTipHelp.Active;
 		}
@@ -184,9 +183,9 @@ namespace SignedSealedAndDelivered
 			this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
 			this.btnHelp = new DevExpress.XtraEditors.SimpleButton();
 			this.btnDesktop = new DevExpress.XtraEditors.SimpleButton();
-			this.simpleButton1 = new DevExpress.XtraEditors.SimpleButton();
-			this.simpleButton2 = new DevExpress.XtraEditors.SimpleButton();
-			this.simpleButton3 = new DevExpress.XtraEditors.SimpleButton();
+			this.btnMyDocuments = new DevExpress.XtraEditors.SimpleButton();
+			this.btnMyPictures = new DevExpress.XtraEditors.SimpleButton();
+			this.btnMyMusic = new DevExpress.XtraEditors.SimpleButton();
 			this.groupBox2.SuspendLayout();
 			this.groupBox3.SuspendLayout();
 			this.SuspendLayout();
@@ -414,7 +413,7 @@ namespace SignedSealedAndDelivered
 			this.btnHelp.Size = new System.Drawing.Size(62, 28);
 			this.btnHelp.TabIndex = 14;
 			this.btnHelp.Text = "Help";
-			this.btnHelp.Click += new System.EventHandler(this.simpleButton1_Click);
+			this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
 			// 
 			// btnDesktop
 			// 
@@ -426,35 +425,35 @@ namespace SignedSealedAndDelivered
 			this.btnDesktop.TabIndex = 15;
 			this.btnDesktop.Click += new System.EventHandler(this.btnDesktop_Click);
 			// 
-			// simpleButton1
+			// btnMyDocuments
 			// 
-			this.simpleButton1.ImageIndex = 3;
-			this.simpleButton1.ImageList = this.imageList1;
-			this.simpleButton1.Location = new System.Drawing.Point(5, 87);
-			this.simpleButton1.Name = "simpleButton1";
-			this.simpleButton1.Size = new System.Drawing.Size(26, 26);
-			this.simpleButton1.TabIndex = 16;
-			this.simpleButton1.Click += new System.EventHandler(this.btnMyDocuments_Click);
+			this.btnMyDocuments.ImageIndex = 3;
+			this.btnMyDocuments.ImageList = this.imageList1;
+			this.btnMyDocuments.Location = new System.Drawing.Point(5, 87);
+			this.btnMyDocuments.Name = "btnMyDocuments";
+			this.btnMyDocuments.Size = new System.Drawing.Size(26, 26);
+			this.btnMyDocuments.TabIndex = 16;
+			this.btnMyDocuments.Click += new System.EventHandler(this.btnMyDocuments_Click);
 			// 
-			// simpleButton2
+			// btnMyPictures
 			// 
-			this.simpleButton2.ImageIndex = 4;
-			this.simpleButton2.ImageList = this.imageList1;
-			this.simpleButton2.Location = new System.Drawing.Point(5, 115);
-			this.simpleButton2.Name = "simpleButton2";
-			this.simpleButton2.Size = new System.Drawing.Size(26, 26);
-			this.simpleButton2.TabIndex = 17;
-			this.simpleButton2.Click += new System.EventHandler(this.btnMyPictures_Click);
+			this.btnMyPictures.ImageIndex = 4;
+			this.btnMyPictures.ImageList = this.imageList1;
+			this.btnMyPictures.Location = new System.Drawing.Point(5, 115);
+			this.btnMyPictures.Name = "btnMyPictures";
+			this.btnMyPictures.Size = new System.Drawing.Size(26, 26);
+			this.btnMyPictures.TabIndex = 17;
+			this.btnMyPictures.Click += new System.EventHandler(this.btnMyPictures_Click);
 			// 
-			// simpleButton3
+			// btnMyMusic
 			// 
-			this.simpleButton3.ImageIndex = 5;
-			this.simpleButton3.ImageList = this.imageList1;
-			this.simpleButton3.Location = new System.Drawing.Point(5, 143);
-			this.simpleButton3.Name = "simpleButton3";
-			this.simpleButton3.Size = new System.Drawing.Size(26, 26);
-			this.simpleButton3.TabIndex = 18;
-			this.simpleButton3.Click += new System.EventHandler(this.btnMyMusic_Click);
+			this.btnMyMusic.ImageIndex = 5;
+			this.btnMyMusic.ImageList = this.imageList1;
+			this.btnMyMusic.Location = new System.Drawing.Point(5, 143);
+			this.btnMyMusic.Name = "btnMyMusic";
+			this.btnMyMusic.Size = new System.Drawing.Size(26, 26);
+			this.btnMyMusic.TabIndex = 18;
+			this.btnMyMusic.Click += new System.EventHandler(this.btnMyMusic_Click);
 			// 
 			// frmExtract
 			// 
@@ -462,9 +461,9 @@ namespace SignedSealedAndDelivered
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(458, 292);
 			this.ControlBox = false;
-			this.Controls.Add(this.simpleButton3);
-			this.Controls.Add(this.simpleButton2);
-			this.Controls.Add(this.simpleButton1);
+			this.Controls.Add(this.btnMyMusic);
+			this.Controls.Add(this.btnMyPictures);
+			this.Controls.Add(this.btnMyDocuments);
 			this.Controls.Add(this.btnDesktop);
 			this.Controls.Add(this.btnHelp);
 			this.Controls.Add(this.btnCancel);
