@@ -151,7 +151,7 @@ namespace SignedSealedAndDelivered
                 throw new IndexOutOfRangeException(ERR_MSG);
             }
 
-            Int64 adr = ((IntPtr)m_Address).ToInt64() + startByte;
+            Int64 adr = m_Address.ToInt64() + startByte;
             Int32 length = 0;
             while (length < cAsciiChars && Marshal.ReadByte((IntPtr)adr, length) != 0) { length++; }
             return Marshal.PtrToStringAnsi((IntPtr)adr, length);
@@ -169,7 +169,7 @@ namespace SignedSealedAndDelivered
                 throw new IndexOutOfRangeException(ERR_MSG);
             }
 
-            Int64 adr = ((IntPtr)m_Address).ToInt64() + startByte;
+            Int64 adr = m_Address.ToInt64() + startByte;
             return Marshal.PtrToStringUni((IntPtr)adr, cUniChars);
         }
 
