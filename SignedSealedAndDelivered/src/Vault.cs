@@ -36,9 +36,9 @@ namespace SignedSealedAndDelivered
     #endregion
 
       #region Constructors
-        internal Vault(String VaultFile)
+        internal Vault(String FileName)
         {
-            this._filename = VaultFile;
+            this._filename = FileName;
             this._checksum = 0;
             this._picturebased = false;
             this._canwrite = true;
@@ -108,20 +108,20 @@ namespace SignedSealedAndDelivered
             foreach (VaultFile single in _files)
             {
                 // File name
-                _bw.Write(new StringBuilder(Encryption.Encrypt(single.FileName, _encryptionphrase)).ToString());
+                _bw.Write(Encryption.Encrypt(single.FileName, _encryptionphrase));
                 foreach (byte by in this.StrToByteArray(single.FileName)) {
                     _checksum ^= by;
                 }
 
             // Description
-            _bw.Write(new StringBuilder(Encryption.Encrypt(single.FileType, _encryptionphrase)).ToString());
+            _bw.Write(Encryption.Encrypt(single.FileType, _encryptionphrase));
             foreach (byte by in this.StrToByteArray(single.FileType))
             {
                 _checksum ^= by;
             }
 
             // Path
-            _bw.Write(new StringBuilder(Encryption.Encrypt(single.RemoveDriveReference(single.FilePath), _encryptionphrase)).ToString());
+            _bw.Write(Encryption.Encrypt(single.RemoveDriveReference(single.FilePath), _encryptionphrase));
             foreach (byte by in this.StrToByteArray(single.RemoveDriveReference(single.FilePath)))
             {
                 _checksum ^= by;
@@ -137,7 +137,7 @@ namespace SignedSealedAndDelivered
         
 //-------------Write each file contained within the container----------------//
 
-            int _segmentsize = Properties.Settings.Default.SegmentSize;
+            int segmentsize = Properties.Settings.Default.SegmentSize;
             long filesize;
             float eachsegment;
             int segmentcount;
@@ -154,19 +154,18 @@ namespace SignedSealedAndDelivered
                 _br = new BinaryReader(fs);
                 filesize = (long)FileProperties.GetFileSize(fullpath);
                 eachsegment = (100 / ((filesize / Properties.Settings.Default.SegmentSize) + 1));
-                segmentcount = (int)((filesize + _segmentsize - 1) / _segmentsize);
+                segmentcount = (int)((filesize + segmentsize - 1) / segmentsize);
                 _bw.Write(Encryption.Encrypt(segmentcount.ToString(), _encryptionphrase));
 
                 for (long counter = 0; counter < filesize; )
                 { // Read in all the data in
-                    buffer = new byte[_segmentsize];
-                    buffer = Encryption.Encrypt(_br.ReadBytes(_segmentsize), _encryptionphrase);        // Read in the data from the underlying file & encrypt
+                    buffer = Encryption.Encrypt(_br.ReadBytes(segmentsize), _encryptionphrase);        // Read in the data from the underlying file & encrypt
                     _bw.Write(buffer.Length);                   // Write out the buffered length so we can calculate the segment count
                     _bw.Write(buffer);                          // Write out lump
 
                     if (_skipcreate){ break;}                   // If they want to cancel or download is stopped we ignore
                     FileProgress_Update(fullpath, (int)eachsegment, false);
-                    counter += _segmentsize;
+                    counter += segmentsize;
                 }
                 fs.Close(); fs.Dispose();
             }
@@ -473,9 +472,9 @@ namespace SignedSealedAndDelivered
                 single.FileType = FileProperties.GetFileDescription(FileName);
                 single.FilePath = FileProperties.GetFilePath(FileName);
                 single.FileSize = FileProperties.GetFileSize(FileName);
-                int _segmentcount = Convert.ToInt32(single.FileSize / (ulong)Properties.Settings.Default.SegmentSize);
-                if (single.FileSize % (ulong)Properties.Settings.Default.SegmentSize != 0) { _segmentcount++; }
-                single.SegmentCount = _segmentcount;
+                int segmentcount = Convert.ToInt32(single.FileSize / (ulong)Properties.Settings.Default.SegmentSize);
+                if (single.FileSize % (ulong)Properties.Settings.Default.SegmentSize != 0) { segmentcount++; }
+                single.SegmentCount = segmentcount;
 
                 if (_files.Contains(single) && !_skipcreate)
                 {
@@ -652,4 +651,3 @@ namespace SignedSealedAndDelivered
         #endregion
     }
 }
-/* End of listing */
